@@ -1,0 +1,6 @@
+using UnityEngine;
+
+namespace VehicleDynamics
+{
+    public class ExcavatorController : MonoBehaviour { }
+}

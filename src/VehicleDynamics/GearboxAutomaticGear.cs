@@ -1,0 +1,4 @@
+namespace VehicleDynamics
+{
+    public enum GearboxAutomaticGear { R, N, D }
+}

@@ -1,0 +1,7 @@
+namespace VehicleDynamics
+{
+    public interface IDeceleratorThrottle
+    {
+        float Decelerator { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace VehicleDynamics
+{
+    public class XEGearBox : MonoBehaviour
+    {
+        public enum LeverGears { F, N, R }
+    }
+}
