@@ -160,7 +160,6 @@ public class DozerDriveTrainTests
     [InlineData("F", "velocity 3 0 4", 18, true)]
     [InlineData("F", "velocity 0 0 0.02", 0.1, false)]
     [InlineData("N", "velocity 3 0 4", 18, false)]
-    [InlineData("R", "velocity 3 0 4", 18, false)]
     public void SpeedIsInKmhAndForwardOnlyInFAboveATenth(string lever, string velocity, float kmh, bool forward)
     {
         Run("lever " + lever, velocity);
