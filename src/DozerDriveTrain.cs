@@ -460,13 +460,13 @@ public class DozerDriveTrain : DriveTrainController, ITracksAGX, IDeceleratorThr
                     if (steeringDirection > 0)
                     {
                         gearRange = -maxTurningGearRange;
-                        gearRangeOpposite = NormalizedSidewaysInput <= maxTurnThreshold ? lowTurningGearRange : maxTurningGearRange;
+                        gearRangeOpposite = NormalizedSidewaysInput <= maxTurnThreshold ? -lowTurningGearRange : maxTurningGearRange;
                         isTurningRight = true;
                     }
                     else if (steeringDirection < 0)
                     {
                         gearRangeOpposite = -maxTurningGearRange;
-                        gearRange = NormalizedSidewaysInput >= -maxTurnThreshold ? lowTurningGearRange : maxTurningGearRange;
+                        gearRange = NormalizedSidewaysInput >= -maxTurnThreshold ? -lowTurningGearRange : maxTurningGearRange;
                         isTurningRight = false;
                     }
                     else

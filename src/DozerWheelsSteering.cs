@@ -49,8 +49,8 @@ public class DozerWheelsSteering : MonoBehaviour
         }
         else if (sidewaysInput < 0)
         {
-            SetLeftSteer(-sidewaysInput);
-            SetRightSteer(sidewaysInput);
+            SetLeftSteer(sidewaysInput);
+            SetRightSteer(-sidewaysInput);
         }
         else
         {

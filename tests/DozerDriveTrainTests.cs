@@ -113,6 +113,8 @@ public class DozerDriveTrainTests
         var steering = scene.steering;
         var joints = new[] { steering.leftFrontCylindricalJoint, steering.leftbackCylindricalJoint, steering.rightFrontCylindricalJoint, steering.rightbackCylindricalJoint };
         Assert.Equal(new[] { -0.5f, 0.5f, 0.5f, -0.5f }, joints.Select(DozerScene.Steer));
+        Run("steer -0.5", "frames 1");
+        Assert.Equal(new[] { 0.5f, -0.5f, -0.5f, 0.5f }, joints.Select(DozerScene.Steer));
         Run("steer 0", "frames 1");
         Assert.All(joints.Select(DozerScene.Steer), position => Assert.Equal(0, position));
     }
@@ -122,9 +124,9 @@ public class DozerDriveTrainTests
     [InlineData("F", "0.8", 1f, -1f)]
     [InlineData("F", "-0.6", 2.5f, 1f)]
     [InlineData("F", "-0.8", -1f, 1f)]
-    [InlineData("R", "0.5", -1f, 2.5f)]
+    [InlineData("R", "0.5", -1f, -2.5f)]
     [InlineData("R", "0.8", -1f, 1f)]
-    [InlineData("R", "-0.5", 2.5f, -1f)]
+    [InlineData("R", "-0.5", -2.5f, -1f)]
     [InlineData("R", "-0.8", 1f, -1f)]
     public void TurnIsLowUpToTheThresholdAndHardPastIt(string lever, string sideways, float left, float right)
     {
