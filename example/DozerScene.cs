@@ -97,7 +97,7 @@ public class DozerScene
 
     public string State()
     {
-        var brake = Field<agx.Hinge[]>("_lefttBrakeHinges")[0].getMotor1D();
+        var brake = Field<agx.Hinge[]>("_leftBrakeHinges")[0].getMotor1D();
         return string.Create(CultureInfo.InvariantCulture,
             $"engine {(driveTrain.IsEngineStarted() ? "on" : "off")} rpm {driveTrain.GetRPM():0} km/h {driveTrain.GetCurrentSpeed()}" +
             $" forward {driveTrain.IsGoingForward()} tracks {driveTrain.LeftTrackInput} {driveTrain.RightTrackInput}" +

@@ -58,7 +58,7 @@ public class DozerDriveTrain : DriveTrainController, ITracksAGX, IDeceleratorThr
 
     private Gear[] _leftGears = null;
     private Gear[] _rightGears = null;
-    private agx.Hinge[] _lefttBrakeHinges = null;
+    private agx.Hinge[] _leftBrakeHinges = null;
     private agx.Hinge[] _rightBrakeHinges = null;
 
     private Differential _leftDifferential;
@@ -184,12 +184,12 @@ public class DozerDriveTrain : DriveTrainController, ITracksAGX, IDeceleratorThr
         _rightClutch.connect(leftShaft);
         leftShaft.connect(_rightDifferential);
 
-        (_leftGears[0], _lefttBrakeHinges[0]) = CreateSideDriveTrainN(_leftDifferential, actuatorLeft1);
-        (_leftGears[1], _lefttBrakeHinges[1]) = CreateSideDriveTrainN(_leftDifferential, actuatorLeft2);
-        (_leftGears[2], _lefttBrakeHinges[2]) = CreateSideDriveTrainN(_leftDifferential, actuatorLeft3);
-        (_leftGears[3], _lefttBrakeHinges[3]) = CreateSideDriveTrainN(_leftDifferential, actuatorLeft4);
-        (_leftGears[4], _lefttBrakeHinges[4]) = CreateSideDriveTrainN(_leftDifferential, actuatorLeft5);
-        (_leftGears[5], _lefttBrakeHinges[5]) = CreateSideDriveTrainN(_leftDifferential, actuatorLeft6);
+        (_leftGears[0], _leftBrakeHinges[0]) = CreateSideDriveTrainN(_leftDifferential, actuatorLeft1);
+        (_leftGears[1], _leftBrakeHinges[1]) = CreateSideDriveTrainN(_leftDifferential, actuatorLeft2);
+        (_leftGears[2], _leftBrakeHinges[2]) = CreateSideDriveTrainN(_leftDifferential, actuatorLeft3);
+        (_leftGears[3], _leftBrakeHinges[3]) = CreateSideDriveTrainN(_leftDifferential, actuatorLeft4);
+        (_leftGears[4], _leftBrakeHinges[4]) = CreateSideDriveTrainN(_leftDifferential, actuatorLeft5);
+        (_leftGears[5], _leftBrakeHinges[5]) = CreateSideDriveTrainN(_leftDifferential, actuatorLeft6);
 
         (_rightGears[0], _rightBrakeHinges[0]) = CreateSideDriveTrainN(_rightDifferential, actuatorRight1);
         (_rightGears[1], _rightBrakeHinges[1]) = CreateSideDriveTrainN(_rightDifferential, actuatorRight2);
@@ -244,7 +244,7 @@ public class DozerDriveTrain : DriveTrainController, ITracksAGX, IDeceleratorThr
     {
         _leftGears = new Gear[6];
         _rightGears = new Gear[6];
-        _lefttBrakeHinges = new agx.Hinge[6];
+        _leftBrakeHinges = new agx.Hinge[6];
         _rightBrakeHinges = new agx.Hinge[6];
 
     }
@@ -275,7 +275,7 @@ public class DozerDriveTrain : DriveTrainController, ITracksAGX, IDeceleratorThr
         var strength = Decelerator > 0 || brakeAmount < 0.5f ? deceleratorStrength : brakeStrength;
         var strengthResult = (brakeAmount + Decelerator) * strength;
 
-        ApplyBrakeToHinges(_lefttBrakeHinges, enable, strengthResult);
+        ApplyBrakeToHinges(_leftBrakeHinges, enable, strengthResult);
         ApplyBrakeToHinges(_rightBrakeHinges, enable, strengthResult);
     }
 

@@ -26,7 +26,7 @@ public class DozerDriveTrainTests
 
     private bool[] Clutches => new[] { Field<DryClutch>("_leftClutch").getEngage(), Field<DryClutch>("_rightClutch").getEngage() };
 
-    private agx.Hinge[] BrakeHinges => Field<agx.Hinge[]>("_lefttBrakeHinges").Concat(Field<agx.Hinge[]>("_rightBrakeHinges")).ToArray();
+    private agx.Hinge[] BrakeHinges => Field<agx.Hinge[]>("_leftBrakeHinges").Concat(Field<agx.Hinge[]>("_rightBrakeHinges")).ToArray();
 
     // The force range of each of the 12 brake hinges, 0 where the motor is off.
     private double[] Brakes => BrakeHinges.Select(hinge => hinge.getMotor1D()).Select(motor => motor.getEnable() ? motor.getForceRange().upper() : 0).ToArray();
