@@ -158,7 +158,7 @@ public class DozerDriveTrain : DriveTrainController, ITracksAGX, IDeceleratorThr
         RotationalActuator actuatorRight5 = new RotationalActuator(rightWheels[4].GetInitialized<Constraint>().Native.asHinge());
         RotationalActuator actuatorRight6 = new RotationalActuator(rightWheels[5].GetInitialized<Constraint>().Native.asHinge());
 
-        Shaft differentialShaft = new Shaft();
+        Shaft engineShaft = new Shaft();
         Shaft leftShaft = new Shaft();
         Shaft rightShaft = new Shaft();
         Shaft leftDifferentialShaft = new Shaft();
@@ -166,23 +166,23 @@ public class DozerDriveTrain : DriveTrainController, ITracksAGX, IDeceleratorThr
         Shaft outputShaft = new Shaft();
         Shaft outputShaftDifferentialSource = new Shaft();
 
-        _combustionEngine.connect(differentialShaft);
-        differentialShaft.connect(_torqueConverter);
+        _combustionEngine.connect(engineShaft);
+        engineShaft.connect(_torqueConverter);
         _torqueConverter.connect(outputShaft);
 
         outputShaft.connect(dozerGearBox.gear);
         dozerGearBox.gear.connect(outputShaftDifferentialSource);
         outputShaftDifferentialSource.connect(_differential);
-        _differential.connect(leftDifferentialShaft);
         _differential.connect(rightDifferentialShaft);
+        _differential.connect(leftDifferentialShaft);
 
-        rightDifferentialShaft.connect(_leftClutch);
-        _leftClutch.connect(rightShaft);
-        rightShaft.connect(_leftDifferential);
+        leftDifferentialShaft.connect(_leftClutch);
+        _leftClutch.connect(leftShaft);
+        leftShaft.connect(_leftDifferential);
 
-        leftDifferentialShaft.connect(_rightClutch);
-        _rightClutch.connect(leftShaft);
-        leftShaft.connect(_rightDifferential);
+        rightDifferentialShaft.connect(_rightClutch);
+        _rightClutch.connect(rightShaft);
+        rightShaft.connect(_rightDifferential);
 
         (_leftGears[0], _leftBrakeHinges[0]) = CreateSideDriveTrainN(_leftDifferential, actuatorLeft1);
         (_leftGears[1], _leftBrakeHinges[1]) = CreateSideDriveTrainN(_leftDifferential, actuatorLeft2);
@@ -283,10 +283,10 @@ public class DozerDriveTrain : DriveTrainController, ITracksAGX, IDeceleratorThr
     {
         foreach (var hinge in hinges)
         {
-            agx.TargetSpeedController ctrlLeft = hinge.getMotor1D();
-            ctrlLeft.setEnable(enable);
-            ctrlLeft.setSpeed(0);
-            ctrlLeft.setForceRange(new agx.RangeReal(-torque, torque));
+            agx.TargetSpeedController motor = hinge.getMotor1D();
+            motor.setEnable(enable);
+            motor.setSpeed(0);
+            motor.setForceRange(new agx.RangeReal(-torque, torque));
         }
     }
 
@@ -321,10 +321,10 @@ public class DozerDriveTrain : DriveTrainController, ITracksAGX, IDeceleratorThr
     {
         Shaft differentialShaft = new Shaft();
         Shaft rotationalShaft = new Shaft();
-        Shaft DifferentialShaft = new Shaft();
+        Shaft clutchShaft = new Shaft();
 
-        Gear rightGear = new Gear();
-        rightGear.setGearRatio(1);
+        Gear gear = new Gear();
+        gear.setGearRatio(1);
 
         DryClutch clutch = new DryClutch();
         clutch.setTorqueCapacity(1E+06);
@@ -335,9 +335,9 @@ public class DozerDriveTrain : DriveTrainController, ITracksAGX, IDeceleratorThr
 
         differential.connect(differentialShaft);
         differentialShaft.connect(clutch);
-        clutch.connect(DifferentialShaft);
-        DifferentialShaft.connect(rightGear);
-        rightGear.connect(rotationalShaft);
+        clutch.connect(clutchShaft);
+        clutchShaft.connect(gear);
+        gear.connect(rotationalShaft);
         rotationalShaft.connect(actuator);
 
         //Brakes
@@ -345,9 +345,9 @@ public class DozerDriveTrain : DriveTrainController, ITracksAGX, IDeceleratorThr
         agx.RigidBody body = rotationalShaft.getRotationalDimension().getOrReserveBody();
         wheel_frame1.setLocalRotate(new agx.Quat(agx.Vec3.Z_AXIS(), rotationalShaft.getRotationalDimension().getWorldDirection()));
 
-        agx.Hinge steerHinge = new agx.Hinge(body, wheel_frame1);
-        GetSimulation().add(steerHinge);
-        return (rightGear, clutch, steerHinge);
+        agx.Hinge brakeHinge = new agx.Hinge(body, wheel_frame1);
+        GetSimulation().add(brakeHinge);
+        return (gear, clutch, brakeHinge);
 
     }
 
@@ -356,12 +356,12 @@ public class DozerDriveTrain : DriveTrainController, ITracksAGX, IDeceleratorThr
         Shaft differentialShaft = new Shaft();
         Shaft rotationalShaft = new Shaft();
 
-        Gear rightGear = new Gear();
-        rightGear.setGearRatio(1);
+        Gear gear = new Gear();
+        gear.setGearRatio(1);
 
         differential.connect(differentialShaft);
-        differentialShaft.connect(rightGear);
-        rightGear.connect(rotationalShaft);
+        differentialShaft.connect(gear);
+        gear.connect(rotationalShaft);
         rotationalShaft.connect(actuator);
 
         //Brakes
@@ -369,9 +369,9 @@ public class DozerDriveTrain : DriveTrainController, ITracksAGX, IDeceleratorThr
         agx.RigidBody body = rotationalShaft.getRotationalDimension().getOrReserveBody();
         wheel_frame1.setLocalRotate(new agx.Quat(agx.Vec3.Z_AXIS(), rotationalShaft.getRotationalDimension().getWorldDirection()));
 
-        agx.Hinge steerHinge = new agx.Hinge(body, wheel_frame1);
-        GetSimulation().add(steerHinge);
-        return (rightGear, steerHinge);
+        agx.Hinge brakeHinge = new agx.Hinge(body, wheel_frame1);
+        GetSimulation().add(brakeHinge);
+        return (gear, brakeHinge);
 
     }
 
