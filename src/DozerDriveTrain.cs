@@ -251,14 +251,12 @@ public class DozerDriveTrain : DriveTrainController, ITracksAGX, IDeceleratorThr
 
     private void SetLeftTrackAnimValue(float gearRange, float mod)
     {
-        float value = gearRange * mod;
-        leftTrackAnim.SetFloat("Speed", value);
+        leftTrackAnim.SetFloat("Speed", gearRange * mod);
     }
 
     private void SetRightTrackAnimValue(float gearRange, float mod)
     {
-        float value = gearRange * mod;
-        rightTrackAnim.SetFloat("Speed", value);
+        rightTrackAnim.SetFloat("Speed", gearRange * mod);
     }
 
     public override void SetBrake(float value)
@@ -299,7 +297,7 @@ public class DozerDriveTrain : DriveTrainController, ITracksAGX, IDeceleratorThr
 
     public override float GetCurrentSpeed()
     {
-        return (float)Mathf.Round(GetSpeedMeterPerSecond() * 3.6f * 10) / 10;
+        return Mathf.Round(GetSpeedMeterPerSecond() * 3.6f * 10) / 10;
     }
     public float GetSpeedMeterPerSecond()
     {
