@@ -535,7 +535,7 @@ public class DozerDriveTrain : DriveTrainController, ITracksAGX, IDeceleratorThr
     private void UpdateTrackAnimations()
     {
         // Special case for low-speed turning
-        if (isTurning && Mathf.Abs(NormalizedSidewaysInput) < 0.6f)
+        if (isTurning && Mathf.Abs(NormalizedSidewaysInput) < maxTurnThreshold)
         {
             SetLeftTrackAnimValue(_rightGearRange, animationTurningModLow);
             SetRightTrackAnimValue(_leftGearRange, animationTurningModLow);
