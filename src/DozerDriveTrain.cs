@@ -339,11 +339,11 @@ public class DozerDriveTrain : DriveTrainController, ITracksAGX, IDeceleratorThr
         rotationalShaft.connect(actuator);
 
         //Brakes
-        agx.Frame wheel_frame1 = new agx.Frame();
+        agx.Frame wheelFrame = new agx.Frame();
         agx.RigidBody body = rotationalShaft.getRotationalDimension().getOrReserveBody();
-        wheel_frame1.setLocalRotate(new agx.Quat(agx.Vec3.Z_AXIS(), rotationalShaft.getRotationalDimension().getWorldDirection()));
+        wheelFrame.setLocalRotate(new agx.Quat(agx.Vec3.Z_AXIS(), rotationalShaft.getRotationalDimension().getWorldDirection()));
 
-        agx.Hinge brakeHinge = new agx.Hinge(body, wheel_frame1);
+        agx.Hinge brakeHinge = new agx.Hinge(body, wheelFrame);
         GetSimulation().add(brakeHinge);
         return (gear, clutch, brakeHinge);
 
@@ -363,11 +363,11 @@ public class DozerDriveTrain : DriveTrainController, ITracksAGX, IDeceleratorThr
         rotationalShaft.connect(actuator);
 
         //Brakes
-        agx.Frame wheel_frame1 = new agx.Frame();
+        agx.Frame wheelFrame = new agx.Frame();
         agx.RigidBody body = rotationalShaft.getRotationalDimension().getOrReserveBody();
-        wheel_frame1.setLocalRotate(new agx.Quat(agx.Vec3.Z_AXIS(), rotationalShaft.getRotationalDimension().getWorldDirection()));
+        wheelFrame.setLocalRotate(new agx.Quat(agx.Vec3.Z_AXIS(), rotationalShaft.getRotationalDimension().getWorldDirection()));
 
-        agx.Hinge brakeHinge = new agx.Hinge(body, wheel_frame1);
+        agx.Hinge brakeHinge = new agx.Hinge(body, wheelFrame);
         GetSimulation().add(brakeHinge);
         return (gear, brakeHinge);
 
